@@ -6,7 +6,6 @@ using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using NodaTime;
 using Telerik.Blazor.Components;
-using Telerik.DataSource.Extensions;
 
 namespace Priberex.ElroZa.Adapters.Blazor.Components.Forms
 {

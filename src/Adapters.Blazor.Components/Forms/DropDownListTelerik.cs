@@ -5,7 +5,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using Telerik.Blazor.Components;
-using Telerik.DataSource.Extensions;
 
 namespace Priberex.ElroZa.Adapters.Blazor.Components.Forms
 {

@@ -5,7 +5,6 @@ using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using NodaTime;
 using Telerik.Blazor.Components;
-using Telerik.DataSource.Extensions;
 
 namespace Priberex.ElroZa.Adapters.Blazor.Components.Forms
 {
@@ -80,7 +79,7 @@ namespace Priberex.ElroZa.Adapters.Blazor.Components.Forms
 			__builder.AddAttribute(17, "Format", "0");
 			__builder.AddAttribute(18, "Min", (int?)0);
 			__builder.AddAttribute(19, "Step", (int?)1);
-			__builder.AddAttribute(20, "ShowSpinButtons", ShowArrows);
+			__builder.AddAttribute(20, "Arrows", ShowArrows);
 			__builder.AddAttribute(21, "OnChange", EventCallback.Factory.Create<object>(this, SelectValueAsync));
 			__builder.AddAttribute(22, "Value", hours);
 			__builder.AddAttribute(23, "ValueChanged", EventCallback.Factory.Create<int?>(this, __value => hours = __value));
@@ -100,7 +99,7 @@ namespace Priberex.ElroZa.Adapters.Blazor.Components.Forms
 			__builder.AddAttribute(34, "Max", (int?)59);
 			__builder.AddAttribute(35, "Min", (int?)0);
 			__builder.AddAttribute(36, "Step", (int?)1);
-			__builder.AddAttribute(37, "ShowSpinButtons", ShowArrows);
+			__builder.AddAttribute(37, "Arrows", ShowArrows);
 			__builder.AddAttribute(38, "OnChange", EventCallback.Factory.Create<object>(this, SelectValueAsync));
 			__builder.AddAttribute(39, "Value", minutes);
 			__builder.AddAttribute(40, "ValueChanged", EventCallback.Factory.Create<int?>(this, __value => minutes = __value));

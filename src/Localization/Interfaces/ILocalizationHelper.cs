@@ -1,0 +1,6 @@
+namespace Priberex.ElroZa.Adapters.Blazor.Components.Localization.Interfaces;
+
+public interface ILocalizationHelper
+{
+    string GetString(string key);
+}
