@@ -88,6 +88,26 @@ public class MultiSelect : ComponentBase
             builder.CloseComponent();
             builder.CloseElement();
             builder.CloseElement();
+            return;
         }
+
+        builder.OpenComponent<TelerikMultiSelect<MultiSelectModel, Guid>>(24);
+        builder.AddAttribute(25, "Data", (IEnumerable<MultiSelectModel>)Dati);
+        builder.AddAttribute(26, "Value", Value);
+        builder.AddAttribute(27, "ValueChanged", EventCallback.Factory.Create(this, ValueChanged));
+        builder.AddAttribute(28, "ValueExpression", ValueExpression);
+        builder.AddAttribute(29, "ValueField", "Value");
+        builder.AddAttribute(30, "TextField", "Text");
+        builder.AddAttribute(31, "Placeholder", Placeholder);
+        builder.AddAttribute(32, "ClearButton", true);
+        builder.AddAttribute(33, "Filterable", true);
+        builder.AddAttribute(34, "FilterOperator", StringFilterOperator.Contains);
+        builder.AddAttribute(35, "AutoClose", false);
+        builder.AddAttribute(36, "Width", "100%");
+        builder.CloseComponent();
+        builder.AddMarkupContent(37, "\n   ");
+        builder.OpenComponent<ValidationMessage<List<Guid>>>(38);
+        builder.AddAttribute(39, "For", ValueExpression);
+        builder.CloseComponent();
     }
 }
