@@ -68,46 +68,36 @@ public class MultiSelect : ComponentBase
             builder.AddMarkupContent(5, "\n        ");
             builder.OpenElement(6, "div");
             builder.AddAttribute(7, "class", FieldClass);
-            builder.OpenComponent<TelerikMultiSelect<MultiSelectModel, Guid>>(8);
-            builder.AddAttribute(9, "Data", (IEnumerable<MultiSelectModel>)Dati);
-            builder.AddAttribute(10, "Value", Value);
-            builder.AddAttribute(11, "ValueChanged", EventCallback.Factory.Create(this, ValueChanged));
-            builder.AddAttribute(12, "ValueExpression", ValueExpression);
-            builder.AddAttribute(13, "ValueField", "Value");
-            builder.AddAttribute(14, "TextField", "Text");
-            builder.AddAttribute(15, "Placeholder", Placeholder);
-            builder.AddAttribute(16, "ClearButton", true);
-            builder.AddAttribute(17, "Filterable", true);
-            builder.AddAttribute(18, "FilterOperator", StringFilterOperator.Contains);
-            builder.AddAttribute(19, "AutoClose", false);
-            builder.AddAttribute(20, "Width", "100%");
-            builder.CloseComponent();
-            builder.AddMarkupContent(21, "\n            ");
-            builder.OpenComponent<ValidationMessage<List<Guid>>>(22);
-            builder.AddAttribute(23, "For", ValueExpression);
-            builder.CloseComponent();
+            RenderMultiSelect(builder, 8);
             builder.CloseElement();
             builder.CloseElement();
             return;
         }
 
-        builder.OpenComponent<TelerikMultiSelect<MultiSelectModel, Guid>>(24);
-        builder.AddAttribute(25, "Data", (IEnumerable<MultiSelectModel>)Dati);
-        builder.AddAttribute(26, "Value", Value);
-        builder.AddAttribute(27, "ValueChanged", EventCallback.Factory.Create(this, ValueChanged));
-        builder.AddAttribute(28, "ValueExpression", ValueExpression);
-        builder.AddAttribute(29, "ValueField", "Value");
-        builder.AddAttribute(30, "TextField", "Text");
-        builder.AddAttribute(31, "Placeholder", Placeholder);
-        builder.AddAttribute(32, "ClearButton", true);
-        builder.AddAttribute(33, "Filterable", true);
-        builder.AddAttribute(34, "FilterOperator", StringFilterOperator.Contains);
-        builder.AddAttribute(35, "AutoClose", false);
-        builder.AddAttribute(36, "Width", "100%");
+        RenderMultiSelect(builder, 24);
+    }
+
+    private void RenderMultiSelect(RenderTreeBuilder builder, int sequence)
+    {
+        builder.OpenRegion(sequence);
+        builder.OpenComponent<TelerikMultiSelect<MultiSelectModel, Guid>>(8);
+        builder.AddAttribute(9, "Data", (IEnumerable<MultiSelectModel>)Dati);
+        builder.AddAttribute(10, "Value", Value);
+        builder.AddAttribute(11, "ValueChanged", EventCallback.Factory.Create(this, ValueChanged));
+        builder.AddAttribute(12, "ValueExpression", ValueExpression);
+        builder.AddAttribute(13, "ValueField", "Value");
+        builder.AddAttribute(14, "TextField", "Text");
+        builder.AddAttribute(15, "Placeholder", Placeholder);
+        builder.AddAttribute(16, "ClearButton", true);
+        builder.AddAttribute(17, "Filterable", true);
+        builder.AddAttribute(18, "FilterOperator", StringFilterOperator.Contains);
+        builder.AddAttribute(19, "AutoClose", false);
+        builder.AddAttribute(20, "Width", "100%");
         builder.CloseComponent();
-        builder.AddMarkupContent(37, "\n   ");
-        builder.OpenComponent<ValidationMessage<List<Guid>>>(38);
-        builder.AddAttribute(39, "For", ValueExpression);
+        builder.AddMarkupContent(21, "\n            ");
+        builder.OpenComponent<ValidationMessage<List<Guid>>>(22);
+        builder.AddAttribute(23, "For", ValueExpression);
         builder.CloseComponent();
+        builder.CloseRegion();
     }
 }
