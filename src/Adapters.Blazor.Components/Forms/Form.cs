@@ -57,7 +57,7 @@ namespace Priberex.ElroZa.Adapters.Blazor.Components.Forms
 		{
 			await base.SetParametersAsync(parameterView);
 
-			if (EditContext == null && Item != null)
+			if (Item != null && EditContext?.Model != (object)Item)
 			{
 				EditContext = new EditContext(Item);
 			}
