@@ -127,6 +127,7 @@ namespace Priberex.ElroZa.Adapters.Blazor.Components.Forms
 						__builder2.CloseElement();
 					}
 				}));
+				__builder.AddAttribute(39, "disabled", Disabled);
 				__builder.CloseComponent();
 				__builder.AddMarkupContent(36, "\n    ");
 				__builder.OpenComponent<ValidationMessage<ValueType>>(37);
