@@ -106,9 +106,9 @@ public class PositiveIntTextBox : InputBase<int>
         builder.CloseComponent();
     }
 
-    protected override void OnInitialized()
+    protected override void OnParametersSet()
     {
-        base.OnInitialized();
+        base.OnParametersSet();
 
         internalValue = this.Value;
     }

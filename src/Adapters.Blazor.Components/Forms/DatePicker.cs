@@ -25,9 +25,9 @@ namespace Priberex.ElroZa.Adapters.Blazor.Components.Forms
 
 		private DateTime? internalValue;
 
-		protected override void OnInitialized()
+		protected override void OnParametersSet()
 		{
-			base.OnInitialized();
+			base.OnParametersSet();
 
 			internalValue = Value.HasValue ? Value.Value.ToDateTimeUnspecified() : default(DateTime?);
 		}

@@ -28,14 +28,18 @@ namespace Priberex.ElroZa.Adapters.Blazor.Components.Forms
 		private int? hours = null;
 		private int? minutes = null;
 
-		protected override void OnInitialized()
+		protected override void OnParametersSet()
 		{
-			base.OnInitialized();
+			base.OnParametersSet();
 
 			if(Value.HasValue)
 			{
 				hours = Convert.ToInt32(Math.Floor(Value.Value.TotalHours));
 				minutes = Value.Value.Minutes;
+			}
+			else
+			{
+				hours = minutes = null;
 			}
 		}
 

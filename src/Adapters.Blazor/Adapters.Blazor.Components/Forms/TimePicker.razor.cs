@@ -40,9 +40,9 @@ public class TimePicker : InputBase<LocalTime?>
         builder.CloseElement();
     }
 
-    protected override void OnInitialized()
+    protected override void OnParametersSet()
     {
-        base.OnInitialized();
+        base.OnParametersSet();
         internalValue = Value.HasValue ? Value.Value.On(LocalDate.FromDateTime(DateTime.Today)).ToDateTimeUnspecified() : null;
     }
 
