@@ -1,11 +1,8 @@
 using System.Linq.Expressions;
-using Blazored.FluentValidation;
-using Priberex.ElroZa.Adapters.Blazor.Components.Localization.Interfaces;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using NodaTime;
-using Telerik.Blazor.Components;
 
 namespace Priberex.ElroZa.Adapters.Blazor.Components.Forms
 {

@@ -1,6 +1,4 @@
 using System.Linq.Expressions;
-using Blazored.FluentValidation;
-using Priberex.ElroZa.Adapters.Blazor.Components.Localization.Interfaces;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;

@@ -1,10 +1,7 @@
 using System.Linq.Expressions;
-using Blazored.FluentValidation;
-using Priberex.ElroZa.Adapters.Blazor.Components.Localization.Interfaces;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
-using Telerik.Blazor.Components;
 
 namespace Priberex.ElroZa.Adapters.Blazor.Components.Forms
 {

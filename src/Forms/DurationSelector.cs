@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using NodaTime;
-using Telerik.Blazor.Components;
 
 namespace Priberex.ElroZa.Adapters.Blazor.Components.Forms
 {

@@ -3,7 +3,6 @@ using Priberex.ElroZa.Adapters.Blazor.Components.Localization.Interfaces;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
-using Telerik.Blazor.Components;
 
 namespace Priberex.ElroZa.Adapters.Blazor.Components.Forms
 {

@@ -1,6 +1,3 @@
-using Priberex.DddInfrastructure.Validation;
-using Priberex.ElroZa.Adapters.Blazor.Components.Forms;
-
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;

@@ -1,6 +1,5 @@
 using Priberex.DddInfrastructure.Core.Queries;
 using Priberex.ElroZa.Adapters.Blazor.Components.Localization.Interfaces;
-using Priberex.ElroZa.Adapters.Blazor.Components.Models;
 using Priberex.ElroZa.Adapters.Blazor.Shared.Models;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
