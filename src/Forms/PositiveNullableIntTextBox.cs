@@ -118,10 +118,10 @@ public class PositiveNullableIntTextBox : InputBase<int?>
     private async Task UseHint()
     {
         CurrentValue = Hint;
-        var x = Label.IndexOf("(");
-        if (x > 0)
+        var hintStart = Label.IndexOf("(");
+        if (hintStart > 0)
         {
-            Label = Label.Substring(0, x - 1);
+            Label = Label.Substring(0, hintStart - 1);
         }
         await ValueChanged.InvokeAsync(Value);
         EditContext.Validate();

@@ -51,7 +51,7 @@ public class YearMonthPicker : InputBase<YearMonth?>
             return true;
         }
 
-        var parsed = YearMonthPattern.CreateWithCurrentCulture("yyyy-MM").Parse(value!);
+        var parsed = YearMonthPattern.CreateWithCurrentCulture("yyyy-MM").Parse(value);
         if (!parsed.Success)
         {
             result = null;
@@ -66,14 +66,14 @@ public class YearMonthPicker : InputBase<YearMonth?>
 
     private async Task SelectValueAsync(ChangeEventArgs args)
     {
-        var s = args.Value?.ToString();
-        if (string.IsNullOrWhiteSpace(s))
+        var text = args.Value?.ToString();
+        if (string.IsNullOrWhiteSpace(text))
         {
             CurrentValue = null;
         }
         else
         {
-            var parsed = YearMonthPattern.CreateWithCurrentCulture("yyyy-MM").Parse(s);
+            var parsed = YearMonthPattern.CreateWithCurrentCulture("yyyy-MM").Parse(text);
             if (!parsed.Success)
             {
                 CurrentValue = null;

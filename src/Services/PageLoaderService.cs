@@ -2,7 +2,7 @@ namespace Priberex.ElroZa.Adapters.Blazor.Components.Services;
 
 public class PageLoaderService
 {
-    private int quantity = 0;
+    private int visibleCount = 0;
 
     public event Action? OnVisibleChanged;
 
@@ -10,18 +10,18 @@ public class PageLoaderService
 
     public void Show()
     {
-        quantity++;
+        visibleCount++;
         Visible = true;
         NotifyVisibleChanged();
     }
 
     public void Hide()
     {
-        if (quantity > 0)
+        if (visibleCount > 0)
         {
-            quantity--;
+            visibleCount--;
 
-            if (quantity == 0)
+            if (visibleCount == 0)
             {
                 Visible = false;
                 NotifyVisibleChanged();
