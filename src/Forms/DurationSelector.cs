@@ -80,8 +80,8 @@ namespace Priberex.ElroZa.Adapters.Blazor.Components.Forms
 			__builder.AddAttribute(15, "class", "col-sm-4");
 			__builder.OpenComponent<Telerik.Blazor.Components.TelerikNumericTextBox<int?>>(16);
 			__builder.AddAttribute(17, "Format", "0");
-			__builder.AddAttribute(18, "Min", (int?)0);
-			__builder.AddAttribute(19, "Step", (int?)1);
+			__builder.AddAttribute(18, "Min", 0);
+			__builder.AddAttribute(19, "Step", 1);
 			__builder.AddAttribute(20, "Arrows", ShowArrows);
 			__builder.AddAttribute(21, "OnChange", EventCallback.Factory.Create<object>(this, SelectValueAsync));
 			__builder.AddAttribute(22, "Value", hours);
@@ -99,9 +99,9 @@ namespace Priberex.ElroZa.Adapters.Blazor.Components.Forms
 			__builder.AddAttribute(31, "class", "col-sm-4");
 			__builder.OpenComponent<Telerik.Blazor.Components.TelerikNumericTextBox<int?>>(32);
 			__builder.AddAttribute(33, "Format", "0");
-			__builder.AddAttribute(34, "Max", (int?)59);
-			__builder.AddAttribute(35, "Min", (int?)0);
-			__builder.AddAttribute(36, "Step", (int?)1);
+			__builder.AddAttribute(34, "Max", 59);
+			__builder.AddAttribute(35, "Min", 0);
+			__builder.AddAttribute(36, "Step", 1);
 			__builder.AddAttribute(37, "Arrows", ShowArrows);
 			__builder.AddAttribute(38, "OnChange", EventCallback.Factory.Create<object>(this, SelectValueAsync));
 			__builder.AddAttribute(39, "Value", minutes);

@@ -53,9 +53,9 @@ public class IntTextBox : InputBase<int?>
         builder.AddAttribute(7, "class", FieldClass);
         builder.OpenComponent<TelerikNumericTextBox<int?>>(8);
         builder.AddAttribute(9, "Format", "0");
-        builder.AddAttribute(10, "Max", (int?)MaxValue);
-        builder.AddAttribute(11, "Min", (int?)MinValue);
-        builder.AddAttribute(12, "Step", (int?)1);
+        builder.AddAttribute(10, "Max", MaxValue);
+        builder.AddAttribute(11, "Min", MinValue);
+        builder.AddAttribute(12, "Step", 1);
         builder.AddAttribute(13, "Arrows", ShowArrows);
         builder.AddAttribute(14, "OnChange", EventCallback.Factory.Create<object>(this, SelectValueAsync));
         builder.AddAttribute(15, "Value", Value);

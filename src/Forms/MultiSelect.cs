@@ -81,7 +81,7 @@ public class MultiSelect : ComponentBase
     {
         builder.OpenRegion(sequence);
         builder.OpenComponent<TelerikMultiSelect<MultiSelectModel, Guid>>(8);
-        builder.AddAttribute(9, "Data", (IEnumerable<MultiSelectModel>)Dati);
+        builder.AddAttribute(9, "Data", Dati);
         builder.AddAttribute(10, "Value", Value);
         builder.AddAttribute(11, "ValueChanged", EventCallback.Factory.Create(this, ValueChanged));
         builder.AddAttribute(12, "ValueExpression", ValueExpression);

@@ -61,9 +61,9 @@ public class PositiveDecimalTextBox : InputBase<decimal?>
             builder.AddAttribute(7, "class", FieldClass);
             builder.OpenComponent<TelerikNumericTextBox<decimal?>>(8);
             builder.AddAttribute(9, "Format", "N2");
-            builder.AddAttribute(10, "Max", (decimal?)MaxValue);
-            builder.AddAttribute(11, "Min", (decimal?)0m);
-            builder.AddAttribute(12, "Step", (decimal?)1m);
+            builder.AddAttribute(10, "Max", MaxValue);
+            builder.AddAttribute(11, "Min", 0m);
+            builder.AddAttribute(12, "Step", 1m);
             builder.AddAttribute(13, "Arrows", ShowArrows);
             builder.AddAttribute(14, "OnChange", EventCallback.Factory.Create<object>(this, SelectValueAsync));
             builder.AddAttribute(15, "Value", Value);
@@ -81,9 +81,9 @@ public class PositiveDecimalTextBox : InputBase<decimal?>
 
         builder.OpenComponent<TelerikNumericTextBox<decimal?>>(21);
         builder.AddAttribute(22, "Format", "N2");
-        builder.AddAttribute(23, "Max", (decimal?)MaxValue);
-        builder.AddAttribute(24, "Min", (decimal?)0m);
-        builder.AddAttribute(25, "Step", (decimal?)1m);
+        builder.AddAttribute(23, "Max", MaxValue);
+        builder.AddAttribute(24, "Min", 0m);
+        builder.AddAttribute(25, "Step", 1m);
         builder.AddAttribute(26, "Arrows", ShowArrows);
         builder.AddAttribute(27, "OnChange", EventCallback.Factory.Create<object>(this, SelectValueAsync));
         builder.AddAttribute(28, "Value", Value);

@@ -63,9 +63,9 @@ public class PositiveNullableIntTextBox : InputBase<int?>
         builder.OpenRegion(sequence);
         builder.OpenComponent<TelerikNumericTextBox<int?>>(0);
         builder.AddAttribute(1, "Format", "0");
-        builder.AddAttribute(2, "Max", (int?)MaxValue);
-        builder.AddAttribute(3, "Min", (int?)0);
-        builder.AddAttribute(4, "Step", (int?)1);
+        builder.AddAttribute(2, "Max", MaxValue);
+        builder.AddAttribute(3, "Min", 0);
+        builder.AddAttribute(4, "Step", 1);
         builder.AddAttribute(5, "Arrows", ShowArrows);
         builder.AddAttribute(6, "OnChange", EventCallback.Factory.Create<object>(this, SelectValueAsync));
         builder.AddAttribute(7, "Enabled", !Disabled);
