@@ -42,7 +42,7 @@ namespace Priberex.ElroZa.Adapters.Blazor.Components.Forms
 			Value = internalValue.HasValue ? LocalDate.FromDateTime(internalValue.Value) : default(LocalDate?);
 			await ValueChanged.InvokeAsync(Value);
 
-			EditContext.Validate();
+			EditContext.NotifyFieldChanged(FieldIdentifier);
 		}
 
 		protected override void BuildRenderTree(RenderTreeBuilder __builder)

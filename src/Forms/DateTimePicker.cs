@@ -47,7 +47,7 @@ namespace Priberex.ElroZa.Adapters.Blazor.Components.Forms
 
 			await ValueChanged.InvokeAsync(Value);
 
-			EditContext.Validate();
+			EditContext.NotifyFieldChanged(FieldIdentifier);
 		}
 
 		protected override void BuildRenderTree(RenderTreeBuilder __builder)

@@ -36,7 +36,7 @@ namespace Priberex.ElroZa.Adapters.Blazor.Components.Forms
 
 			ValueChanged.InvokeAsync(Value);
 
-			EditContext.Validate();
+			EditContext.NotifyFieldChanged(FieldIdentifier);
 		}
 
 		protected override void BuildRenderTree(RenderTreeBuilder __builder)

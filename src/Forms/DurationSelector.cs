@@ -55,7 +55,7 @@ namespace Priberex.ElroZa.Adapters.Blazor.Components.Forms
 			Value = hours.HasValue || minutes.HasValue ? Duration.FromMinutes((hours ?? 0) * 60 + (minutes ?? 0)) : default(Duration?);
 			await ValueChanged.InvokeAsync(Value);
 
-			EditContext.Validate();
+			EditContext.NotifyFieldChanged(FieldIdentifier);
 		}
 
 		protected override void BuildRenderTree(RenderTreeBuilder __builder)

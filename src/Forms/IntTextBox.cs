@@ -81,6 +81,6 @@ public class IntTextBox : InputBase<int?>
     {
         await ValueChanged.InvokeAsync(Value);
 
-        EditContext.Validate();
+        EditContext.NotifyFieldChanged(FieldIdentifier);
     }
 }

@@ -111,6 +111,6 @@ public class PositiveDecimalTextBox : InputBase<decimal?>
     {
         await ValueChanged.InvokeAsync(Value);
 
-        EditContext.Validate();
+        EditContext.NotifyFieldChanged(FieldIdentifier);
     }
 }

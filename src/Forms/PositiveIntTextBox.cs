@@ -130,6 +130,6 @@ public class PositiveIntTextBox : InputBase<int>
 
         await ValueChanged.InvokeAsync(Value);
 
-        EditContext.Validate();
+        EditContext.NotifyFieldChanged(FieldIdentifier);
     }
 }

@@ -106,7 +106,7 @@ public class PositiveNullableIntTextBox : InputBase<int?>
     private async Task SelectValueAsync()
     {
         await ValueChanged.InvokeAsync(Value);
-        EditContext.Validate();
+        EditContext.NotifyFieldChanged(FieldIdentifier);
     }
 
     private async Task KeyUp(KeyboardEventArgs args)

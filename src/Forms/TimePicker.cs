@@ -66,6 +66,6 @@ public class TimePicker : InputBase<LocalTime?>
             Value = new LocalTime(internalValue.Value.Hour, internalValue.Value.Minute);
         }
         await ValueChanged.InvokeAsync(Value);
-        EditContext.Validate();
+        EditContext.NotifyFieldChanged(FieldIdentifier);
     }
 }
