@@ -30,11 +30,11 @@ namespace Priberex.ElroZa.Adapters.Blazor.Components.Forms
 			return true;
 		}
 
-		private void SelectValue(object value)
+		private async Task SelectValueAsync(object value)
 		{
 			Value = value is ValueType selectedInSelectBox ? selectedInSelectBox : default(ValueType);
 
-			ValueChanged.InvokeAsync(Value);
+			await ValueChanged.InvokeAsync(Value);
 
 			EditContext.NotifyFieldChanged(FieldIdentifier);
 		}
@@ -55,7 +55,7 @@ namespace Priberex.ElroZa.Adapters.Blazor.Components.Forms
 			__builder.AddAttribute(10, "ValueField", "Key");
 			__builder.AddAttribute(11, "TextField", "Value");
 			__builder.AddAttribute(12, "DefaultText", DefaultText);
-			__builder.AddAttribute(13, "OnChange", EventCallback.Factory.Create<object>(this, SelectValue));
+			__builder.AddAttribute(13, "OnChange", EventCallback.Factory.Create<object>(this, SelectValueAsync));
 			__builder.AddAttribute(14, "Value", Value);
 			__builder.AddAttribute(15, "ValueChanged", EventCallback.Factory.Create<ValueType>(this, __value => Value = __value));
 			__builder.AddAttribute(16, "ValueExpression", (Expression<Func<ValueType>>)(() => Value));
