@@ -115,7 +115,7 @@ public class PositiveNullableIntTextBox : InputBase<int?>
         await OnKeyUp.InvokeAsync(args);
     }
 
-    private async Task UseHint()
+    private void UseHint()
     {
         CurrentValue = Hint;
         var hintStart = Label.IndexOf("(");
@@ -123,7 +123,5 @@ public class PositiveNullableIntTextBox : InputBase<int?>
         {
             Label = Label.Substring(0, hintStart - 1);
         }
-        await ValueChanged.InvokeAsync(Value);
-        EditContext.Validate();
     }
 }

@@ -30,7 +30,7 @@ public class YearMonthPicker : InputBase<YearMonth?>
         builder.AddAttribute(10, "value", Value.HasValue
                                               ? Value.Value.ToString("yyyy-MM", CultureInfo.CurrentCulture)
                                               : null);
-        builder.AddAttribute(11, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, SelectValueAsync));
+        builder.AddAttribute(11, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, SelectValue));
         builder.AddAttribute(12, "disabled", Disabled);
         builder.CloseElement();
         builder.OpenComponent<ValidationMessage<YearMonth?>>(13);
@@ -64,7 +64,7 @@ public class YearMonthPicker : InputBase<YearMonth?>
         return true;
     }
 
-    private async Task SelectValueAsync(ChangeEventArgs args)
+    private void SelectValue(ChangeEventArgs args)
     {
         var text = args.Value?.ToString();
         if (string.IsNullOrWhiteSpace(text))
@@ -83,6 +83,5 @@ public class YearMonthPicker : InputBase<YearMonth?>
                 CurrentValue = parsed.Value;
             }
         }
-        await ValueChanged.InvokeAsync(Value);
     }
 }
