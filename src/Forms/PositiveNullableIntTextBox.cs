@@ -118,7 +118,7 @@ public class PositiveNullableIntTextBox : InputBase<int?>
     private void UseHint()
     {
         CurrentValue = Hint;
-        var hintStart = Label.IndexOf("(");
+        var hintStart = Label.LastIndexOf("(");
         if (hintStart > 0)
         {
             Label = Label.Substring(0, hintStart - 1);
