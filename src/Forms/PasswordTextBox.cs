@@ -64,6 +64,7 @@ public class PasswordTextBox : ComponentBase
             builder.AddAttribute(12, "class", string.IsNullOrEmpty(InputClass) ? "form-control" : "form-control " + InputClass);
             builder.AddAttribute(13, "placeholder", Placeholder);
             builder.AddAttribute(14, "type", "password");
+        builder.AddMultipleAttributes(33, InputAttributes);
             builder.CloseComponent();
             builder.AddMarkupContent(15, "\n         ");
             builder.OpenComponent<ValidationMessage<string>>(16);
@@ -90,6 +91,7 @@ public class PasswordTextBox : ComponentBase
         builder.AddAttribute(27, "class", string.IsNullOrEmpty(InputClass) ? "form-control" : "form-control " + InputClass);
         builder.AddAttribute(28, "placeholder", Placeholder);
         builder.AddAttribute(29, "type", "password");
+        builder.AddMultipleAttributes(34, InputAttributes);
         builder.CloseComponent();
         builder.AddMarkupContent(30, "\n      ");
         builder.OpenComponent<ValidationMessage<string>>(31);
