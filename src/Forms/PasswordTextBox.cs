@@ -64,7 +64,7 @@ public class PasswordTextBox : ComponentBase
             builder.AddAttribute(12, "class", string.IsNullOrEmpty(InputClass) ? "form-control" : "form-control " + InputClass);
             builder.AddAttribute(13, "placeholder", Placeholder);
             builder.AddAttribute(14, "type", "password");
-        builder.AddMultipleAttributes(33, InputAttributes);
+            builder.AddMultipleAttributes(33, InputAttributes);
             builder.CloseComponent();
             builder.AddMarkupContent(15, "\n         ");
             builder.OpenComponent<ValidationMessage<string>>(16);
